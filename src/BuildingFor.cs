@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BuildingFor : MonoBehaviour
+{
+	public bool Android;
+}
