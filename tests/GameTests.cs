@@ -100,6 +100,7 @@ public class GameTests
 		Assert.True(Logic.GameOverScreen.activeSelf);
 		Assert.False(Timer().TimerOn);
 		Assert.Equal("7", Scenes.Text(Logic.GameOverScreen, "BestScore"));
+		Assert.Equal("7", GameObject.Find("GatesCounter").GetComponent<TextMesh>().text);
 		Assert.Equal("7", Scenes.Posted("board-1001"));
 		Logic = Scenes.Lose(3);
 		Assert.Equal("3", Scenes.Text(Logic.GameOverScreen, "Score"));
