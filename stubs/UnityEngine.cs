@@ -546,6 +546,7 @@ namespace UnityEngine
 			Time.time = 0f;
 			Time.timeScale = 1f;
 			Time.frameCount = 0;
+			fixedTime = 0f;
 			Application.loadedLevelName = "";
 			Application.loadedLevel = -1;
 		}
