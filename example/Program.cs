@@ -70,9 +70,9 @@ public static class Scenes
 		}
 		Make("Pause", null, 0f, 0f);
 		Make("Menu", null, 0f, 0f);
-		Screen("IntroLevelScreen", "title", "stars", "time", "msg-1", "msg-2", "BestScore", "start");
-		Screen("LostLevelScreen", "Score", "BestScore", "quit", "restart");
-		Screen("WinLevelScreen", "title", "current-stars", "current-time", "stars", "time", "quit", "restart", "next-lvl");
+		Screen("IntroLevelScreen", 0f, "title", "stars", "time", "msg-1", "msg-2", "BestScore", "start");
+		Screen("LostLevelScreen", 1f, "Score", "BestScore", "quit", "restart");
+		Screen("WinLevelScreen", 2f, "title", "current-stars", "current-time", "stars", "time", "quit", "restart", "next-lvl");
 		for(int i = 0; i < 3; i++)
 		{
 			Make("Baby", null, 3f * i, 5f).tag = "baby";
@@ -103,10 +103,11 @@ public static class Scenes
 		Make("GarbageCollectManager", null, 0f, 0f).AddComponent("GarbageCollectManager");
 	}
 	
-	// A screen's children: the sprites, texts and, on the UI layer, the buttons at y -2.
-	static void Screen(string Tag, params string[] Children)
+	// A screen at its own depth, and its children: the sprites, texts and, on the UI layer, the buttons at y -2.
+	static void Screen(string Tag, float Z, params string[] Children)
 	{
 		GameObject Screen = Make(Tag, null, 0f, 0f);
+		Screen.transform.position = new Vector3(0f, 0f, Z);
 		Screen.tag = Tag;
 		float ButtonX = -2f;
 		foreach(string Name in Children)

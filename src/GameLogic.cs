@@ -554,7 +554,7 @@ public class GameLogic : MonoBehaviour
 			WinScreen.transform.position = Vector3.SmoothDamp(WinScreen.transform.position,
 			                                                       new Vector3(Camera.main.transform.position.x,
 			                                                                   Camera.main.transform.position.y + TopMargeMenu,
-			                                                                   StartScreen.transform.position.z),
+			                                                                   WinScreen.transform.position.z),
 			                                                       ref velocity, 0.1f);
 	
 		}

@@ -60,6 +60,7 @@ public class GameTests
 		Assert.False(Timer().TimerOn);
 		Assert.Equal(100, PlayerPrefs.GetInt("TimeLevel-1"));
 		Assert.True(Logic.WinScreen.activeSelf);
+		Assert.Equal(2f, Logic.WinScreen.transform.position.z);
 		Assert.Equal("Stage 1", Scenes.Text(Logic.WinScreen, "title"));
 		Assert.Equal("0:01:00", Scenes.Text(Logic.WinScreen, "current-time"));
 		Assert.Same(Logic.Stars[3], Logic.WinScreen.transform.FindChild("current-stars").GetComponent<SpriteRenderer>().sprite);
