@@ -216,30 +216,30 @@ public class GameLogic : MonoBehaviour
 			RaycastHit2D hit = Physics2D.Raycast( Camera.main.ScreenToWorldPoint( Input.mousePosition ), Vector2.zero, Mathf.Infinity, mask );
 			
 			
-			if( hit.collider != null && ((Transform)hit.collider.gameObject.transform).name == "start")
+			if( hit.collider != null && hit.collider.gameObject.transform.name == "start")
 			{
 				StartPlayLogic();
 			}
 			
 			
-			if( hit.collider != null && ((Transform)hit.collider.gameObject.transform).name == "quit")
+			if( hit.collider != null && hit.collider.gameObject.transform.name == "quit")
 			{
 				Time.timeScale = 1;
 				FunctionsGenerals.PlaySoundFx(AudioSource, AudioClip_Click, 1f, Random.Range(1f, 1.3f), false);
 				StartCoroutine(T.LoadLevel("start-screen", 1, false));
 			}
 			
-			if( hit.collider != null && ((Transform)hit.collider.gameObject.transform).name == "restart")
+			if( hit.collider != null && hit.collider.gameObject.transform.name == "restart")
 			{
 				Time.timeScale = 1;
 				FunctionsGenerals.PlaySoundFx(AudioSource, AudioClip_Click, 1f, Random.Range(1f, 1.3f), false);
 				// Reloads by name, which keeps PreviousScene equal to this scene and so skips the
 				// intro.
-				StartCoroutine(T.LoadLevel("" + Application.loadedLevelName, 1, false));
+				StartCoroutine(T.LoadLevel(Application.loadedLevelName, 1, false));
 			}
 			
 			
-			if( hit.collider != null && ((Transform)hit.collider.gameObject.transform).name == "next-lvl")
+			if( hit.collider != null && hit.collider.gameObject.transform.name == "next-lvl")
 			{
 				FunctionsGenerals.PlaySoundFx(AudioSource, AudioClip_Click, 1f, Random.Range(1f, 1.3f), false);
 				StartCoroutine(T.LoadLevel("" + NextLevel, 3, false));
