@@ -401,8 +401,8 @@ public class GameLogic : MonoBehaviour
 	/// </summary>
 	public void ActivateFinish()
 	{
-		GameObject connection2 = GameObject.FindGameObjectWithTag("Finish");
-		connection2.transform.collider2D.isTrigger = true;
+		GameObject Finish = GameObject.FindGameObjectWithTag("Finish");
+		Finish.transform.collider2D.isTrigger = true;
 		
 		if(PlayerPrefs.GetInt("HigherLevel") < NextLevel)
 		{
