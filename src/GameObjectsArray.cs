@@ -34,11 +34,11 @@ public class GameObjectsArray : MonoBehaviour
 			}
 			else if(GOAlt != null)
 			{
-				GameObject Rock = Instantiate(GOAlt, new Vector3(
+				Instantiate(GOAlt, new Vector3(
 				                                                   transform.position.x + Marge.x, 
 				                                                   transform.position.y + Marge.y, 
 				                                                   transform.position.z + Random.Range(-0.3f, 0.3f)), 
-				                                                   Quaternion.identity) as GameObject;
+				                                                   Quaternion.identity);
 			}
 		}
 	}

@@ -58,9 +58,7 @@ public class HUDFPS : MonoBehaviour
 					MinFps = fps;
 				}
 				
-				string format = System.String.Format("{0} FPS",(int)fps);	
-				
-				TextMesh.text = format;
+				TextMesh.text = System.String.Format("{0} FPS",(int)fps);
 				
 				
 				
